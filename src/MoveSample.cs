@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Sample: eases the object 2 units on x and back, looping forever.
+/// </summary>
+public class MoveSample : MonoBehaviour
+{
+    void Start()
+    {
+        //this sample uses MoveBy. Others like MoveTo, MoveFrom, Punch, and Shake work the same
+
+        iTweenN.MoveBy(this.gameObject, iTweenN.Hash("x", 2, "easeType", "easeInOutExpo", "loopType", "pingPong", "delay", .1));
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace ValleLix
+{
+    public class AndroidBackButtonHandler : MonoBehaviour
+    {
+        [Header("Exit Confirmation Dialog")]
+
+        public string title = "Exit Game";
+        public string message = "Are you sure you want to exit?";
+        public string yesButton = "Yes";
+        public string noButton = "No";
+
+        // Update is called once per frame
+        void Update()
+        {
+            // Unity reports the Android back button as Escape; GetKeyUp fires once per release.
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+            }
+        }
+    }
+}
