@@ -278,9 +278,7 @@ public class playerScript : MonoBehaviour
     {
         if (Trig.gameObject.name == "coin")
         {
-            // Uses the key "totalCoins"; CoinManagerN reads "TotalCoins", and PlayerPrefs keys are
-            // case-sensitive.
-            PlayerPrefs.SetInt("totalCoins", PlayerPrefs.GetInt("totalCoins") + 1);
+            PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + 1);
             PlayerPrefs.Save();
             Destroy(Trig.gameObject);
         }

@@ -37,9 +37,8 @@ namespace HopIn
             MenuManager.OnRestart += charCtrl.MoveBallReload;
             MenuManager.OnRestart += looper.GameObjInitPos;
             MenuManager.OnRestart += audioManager.ReloadPlayerAudio;
-            // The condition requires the name to both contain and not contain "MovedEye", so this
-            // block never runs and these eye handlers are never subscribed here.
-            if ((PlayerPrefs.GetString(gameManager.strSelectedCharacter)).Contains("MovedEye") && !((PlayerPrefs.GetString(gameManager.strSelectedCharacter)).Contains("MovedEye")))
+            // Only MovedEye has an eye, so only then are these eye handlers subscribed.
+            if ((PlayerPrefs.GetString(gameManager.strSelectedCharacter)).Contains("MovedEye"))
             {
                 MovePlayer.OnGameOver += charCtrl.EyeDeactive;
                 MovePlayer.OnEyeInCircle += charCtrl.EyeInCenter;

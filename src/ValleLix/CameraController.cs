@@ -39,7 +39,7 @@ namespace ValleLix
         void Update()
         {
             ///DIRECTLY FOLLOW THE PLAYER X
-            if (GameManager.Instance.GameState == GameState.Playing && GameManager.gameMode == GameMode.ENDLESS)
+            if (GameManager.Instance.GameState == GameState.Playing && GameManager.gameMode == (int)Mode.Endless)
             {
                 Vector3 targetPosition = playerController.transform.position + originalDistance;
                 // Keeping its own y means the camera follows only horizontally.

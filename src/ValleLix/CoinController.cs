@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using CoinManager = DranoVel.CoinManagerN;
 
 namespace ValleLix
 {

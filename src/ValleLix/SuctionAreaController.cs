@@ -17,7 +17,7 @@ namespace ValleLix
         {
             // Any mode other than the enum's default gets the wide radius of 8. The default mode
             // gets 2.5.
-            if(GameManager.gameMode != default(GameMode))
+            if(GameManager.gameMode != (int)default(Mode))
             {
                 cirCollider.radius = 8f;
             }
