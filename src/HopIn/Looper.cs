@@ -71,9 +71,11 @@ namespace HopIn
             else if (item.GetComponent<LineVertical>())
                 item.GetComponent<LineVertical>().SetInitial(item.position.x);
             else
+            {
                 // A line shows again the acorns it carries.
                 foreach (Transform child in item)
                     child.gameObject.SetActive(true);
+            }
         }
 
         public void GameOver()
