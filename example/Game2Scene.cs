@@ -30,7 +30,7 @@ public static partial class Scenes
         }
         GameObject coin = Engine.Prefab("coin");
         SphereCollider coinCollider = coin.AddComponent<SphereCollider>();
-        coinCollider.radius = 0.3f;
+        coinCollider.radius = 0.5f;
         coinCollider.isTrigger = true;
 
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };

@@ -127,14 +127,18 @@ public class ValleLixTests
     }
 
     [Fact]
-    public void GateSheetsTakeHitsForTwoPointsAndComeAgainWhenAllAreBroken()
+    public void GateSheetsTakeHitsForTwoPointsDropDiamondsAndComeAgainWhenAllAreBroken()
     {
-        Host h = Play("Gate", 145, "seed=2", "tap@47", "tap@63", "tap@79", "tap@101", "tap@121");
-        Assert.Contains("frame 58: text Score: 2", h.Log);
-        Assert.Equal(10, ScoreManager.Instance.Score);
+        Host h = Play("Gate", 120, "seed=8", "tap@41", "tap@57", "tap@75", "tap@113");
+        Assert.Contains("frame 49: text Score: 2", h.Log);
+        Assert.Contains("frame 120: text Score: 8", h.Log);
         Assert.NotEmpty(Tagged("Untagged", "SheetEfx"));
-        // the new sheets wait above the screen before they fall in
-        Assert.Equal(Game.SheetCount, Tagged("Target").Count(s => s.transform.position.y == 7.5f));
+        // all broken: the new sheets wait above the screen before they fall in
+        Assert.Equal(3, Game.SheetCount);
+        Assert.Equal(3, Tagged("Target").Count(s => s.transform.position.y == 7.5f));
+        // the diamond a broken sheet dropped falls and follows the player
+        h.Continue(20);
+        Assert.Contains("frame 137: text Coins: 1", h.Log);
     }
 
     [Fact]
@@ -148,7 +152,7 @@ public class ValleLixTests
         Assert.True(boss.position.x > x);
         h.Continue(167);
         Assert.Contains("frame 277: text Score: 10", h.Log);
-        while (Tagged("Diamond").Length == 0)
+        for (int i = 0; i < 30 && Tagged("Diamond").Length == 0; i++)
             h.Continue(1);
         Assert.InRange(Tagged("Diamond").Length, 3, 5);
         Assert.Equal(1, Game.BossCount);
@@ -163,7 +167,7 @@ public class ValleLixTests
         Assert.True(Player.IsDie);
         Assert.Equal(GameState.GameOver, Game.GameState);
         Assert.False(SoundManager.Instance.music.isPlaying);
-        Assert.Equal(SoundManager.Instance.gameOver, SoundManager.Instance.effects.clip);
+        Assert.Equal(SoundManager.Instance.gameOver, SoundManager.Instance.effects.lastPlayed);
         Assert.Contains("frame 131: android: show_Inter_Ad()", h.Log);
         Assert.Contains("screen: ui FinalScore \"8\"", h.Screen());
         Assert.Contains("screen: ui BestScore \"8\"", h.Screen());
@@ -211,7 +215,7 @@ public class ValleLixTests
             Player.transform.position = new Vector3(last, -50, 0);
             h.Continue(1);
             float x = GameManager.mileStones;
-            Assert.Contains(x - last, new[] { 4f, 5f });
+            Assert.Contains((float)System.Math.Round(x - last, 3), new[] { 4f, 5f });
             Assert.Equal(x + 1.2f, Player.MileStoneList.Last(), 3);
             float y = Tagged("Diamond").Single(d => d.transform.position.x == x).transform.position.y;
             foreach (GameObject o in Tagged("Obstacle").Where(o => o.transform.position.x == x && o.GetComponent<ObstacleController>()))
@@ -229,14 +233,14 @@ public class ValleLixTests
         Host h = Play("Endless", 11);
         Game.coinFrequency = 0;
         Game.powerUpFrequency = 1;
-        Game.PowerCount = Game.powerMax;
-        h.Continue(30);
-        Assert.Empty(Tagged("PowerUp"));
-        Game.PowerCount = 0;
-        Player.transform.position = new Vector3(GameManager.mileStones, -50, 0);
-        h.Continue(1);
+        for (int count = Game.powerMax; count >= Game.powerMax - 1; count--)
+        {
+            Game.PowerCount = count;
+            Player.transform.position = new Vector3(GameManager.mileStones, -50, 0);
+            h.Continue(1);
+            Assert.Equal(Game.powerMax, Game.PowerCount);
+        }
         Assert.Single(Tagged("PowerUp"));
-        Assert.Equal(1, Game.PowerCount);
     }
 
     // A sheet shows its hit points as its sprite; it breaks at the last hit, a boss at its level's

@@ -37,14 +37,19 @@ namespace ValleLix
             music.Stop();
         }
 
-        // interrupt stops the effect still playing first
+        // Plays over the other effects; interrupt stops them first, loop repeats this one
         public void PlaySound(AudioClip clip, bool loop = false, bool interrupt = false)
         {
             if (interrupt)
                 effects.Stop();
-            effects.clip = clip;
-            effects.loop = loop;
-            effects.Play();
+            if (loop)
+            {
+                effects.clip = clip;
+                effects.loop = true;
+                effects.Play();
+            }
+            else
+                effects.PlayOneShot(clip);
         }
     }
 }
