@@ -23,19 +23,19 @@ public class BallSplashTests
     [Fact]
     public void RoundScoresEachLandingBouncesDivesAndSpawns()
     {
-        var h = Host.Run("game2", "228", "seed=3", "tap@30", "tap@228");
-        Assert.Contains("frame 214: text score: 1", h.Log);
-        Assert.Equal(new[] { "screen: ui gameMenu", "screen: ui score \"1\"" }, h.Screen().Where(l => l.StartsWith("screen: ui")));
+        var h = Host.Run("game2", "200", "seed=3", "tap@30", "tap@228");
+        Assert.Equal(new[] { "screen: ui gameMenu", "screen: ui score \"0\"" }, h.Screen().Where(l => l.StartsWith("screen: ui")));
         Assert.True(Player.enabled && Camera.main.GetComponent<followCamera>().enabled);
-        Assert.Equal(new Vector3(0, -12, 3.5f), Player.GetComponent<Rigidbody>().velocity);
         Player.ColorRandom = 2;
+        h.Continue(28);
+        Assert.Contains("frame 214: text score: 1", h.Log);
+        Assert.Equal(Camera.main.GetComponent<choseLevel>().colors[2], GameObject.Find("splashTexture(Clone)").GetComponent<SpriteRenderer>().color);
+        Assert.Equal(new Vector3(0, -12, 3.5f), Player.GetComponent<Rigidbody>().velocity);
         h.Continue(9);
         Assert.Equal("frame 237: text score: 2", h.Log.Last());
         Assert.Equal(new Vector3(0, 12, 3.5f), Player.GetComponent<Rigidbody>().velocity);
         Assert.Equal(5, Player.spawnedObje.Count);
-        Assert.Equal(new Vector3(-6.5f, -0.05f, -6.5f), Camera.main.transform.position - Player.transform.position);
-        var mark = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Last();
-        Assert.Equal(Camera.main.GetComponent<choseLevel>().colors[2], mark.color);
+        Assert.True(Camera.main.transform.position - Player.transform.position == new Vector3(-6.5f, -0.05f, -6.5f));
     }
 
     [Theory]
@@ -77,7 +77,10 @@ public class BallSplashTests
         Player.spawnScaleInt = Player.spawnScaleRandom - 1;
         Player.spawnObjeState = true;
         h.Continue(1);
-        Assert.Equal((0.65f, 1.6f, 2.2f, 0), (Player.spawnScale, Player.minRan, Player.maxRan, Player.spawnScaleInt), new Approx());
+        Assert.Equal(0.65f, Player.spawnScale, 4);
+        Assert.Equal(1.6f, Player.minRan, 4);
+        Assert.Equal(2.2f, Player.maxRan, 4);
+        Assert.Equal(0, Player.spawnScaleInt);
         Assert.InRange(Player.spawnScaleRandom, 6, 8);
         Assert.Equal(0.65f, Player.spawnedObje[3].transform.localScale.x, 4);
         Assert.InRange(Vector3.Distance(Player.spawnedObje[3].transform.position, Player.spawnedObje[2].transform.position), 1.6f, 2.2f);
