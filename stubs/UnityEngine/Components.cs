@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
         public float aspect => (float)Screen.width / Screen.height;
 
         // The enabled Camera on an active object tagged MainCamera.
@@ -36,14 +35,11 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public int sortingOrder;
     }
 
     public class TrailRenderer : Renderer
     {
         public Color startColor = Color.white, endColor = Color.white;
-        public float time = 5;
     }
 
     public class Animator : Behaviour
@@ -54,9 +50,6 @@ namespace UnityEngine
         public void Play(string stateName) => state = stateName;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
     }
 
     public class AudioClip : Object { }
@@ -64,8 +57,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1;
+        public bool loop;
         [NonSerialized] public bool isPlaying;
         [NonSerialized] public AudioClip lastPlayed;
 
@@ -87,8 +79,6 @@ namespace UnityEngine.Events
     {
         public List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
 }
@@ -100,7 +90,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Text : Graphic
@@ -123,7 +112,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Button : Behaviour

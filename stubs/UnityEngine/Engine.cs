@@ -31,7 +31,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        class Timer { public MonoBehaviour owner; public string method; public double due; public float repeat; }
+        class Timer { public MonoBehaviour owner; public string method; public double due; }
 
         public static void Print(string message)
         {
@@ -194,11 +194,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void SendMessage(GameObject g, string name, object arg, bool enabledOnly)
-        {
-            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) if (!enabledOnly || b.enabled) Call(b, name, arg);
-        }
-
         // Collision and trigger messages reach disabled components too.
         internal static void PhysicsMessage(GameObject g, string name, object arg)
         {
@@ -249,18 +244,16 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) if (c.owner == owner && (routine == null || c.routine == routine)) c.done = true;
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) =>
-            timers.Add(new Timer { owner = owner, method = method, due = Time.timeAsDouble + time - 1e-9, repeat = repeat });
-        internal static void CancelInvoke(MonoBehaviour owner, string method) => timers.RemoveAll(t => t.owner == owner && (method == null || t.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => timers.Any(t => t.owner == owner && t.method == method);
+        internal static void Invoke(MonoBehaviour owner, string method, float time) =>
+            timers.Add(new Timer { owner = owner, method = method, due = Time.timeAsDouble + time - 1e-9 });
 
         static void RunTimers()
         {
             foreach (Timer t in timers.OrderBy(t => t.due).ToList())
             {
                 if (t.owner.destroyed) { timers.Remove(t); continue; }
-                if (t.due > Time.timeAsDouble || !timers.Contains(t)) continue;
-                if (t.repeat >= 0) t.due += Math.Max(t.repeat, Time.deltaTime); else timers.Remove(t);
+                if (t.due > Time.timeAsDouble) continue;
+                timers.Remove(t);
                 if (t.owner.gameObject.activeInHierarchy) Call(t.owner, t.method);
             }
         }
@@ -324,7 +317,7 @@ namespace UnityEngine
 
         static GameObject CloneObject(GameObject src, Dictionary<Object, Object> map)
         {
-            GameObject g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelfValue = src.activeSelfValue };
+            GameObject g = new GameObject(src.name) { tag = src.tag, activeSelfValue = src.activeSelfValue };
             map[src] = g;
             map[src.transform] = g.transform;
             g.transform.localPosition = src.transform.localPosition;

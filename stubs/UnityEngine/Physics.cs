@@ -55,7 +55,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Physics.Shape Shape() => Physics.Box(transform, offset, new Vector3(size.x, size.y, 0));
     }
 

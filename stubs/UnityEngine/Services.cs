@@ -1,4 +1,4 @@
-// Stand-ins for Unity's services: Time, Input, Screen, Application, PlayerPrefs, Debug, Resources,
+// Stand-ins for Unity's services: Time, Input, Screen, Application, PlayerPrefs, Resources,
 // scenes, GUILayout and the Android bridge (a plain stand-in of the app's activity: prints, grants nothing).
 using System;
 using System.Collections.Generic;
@@ -13,11 +13,8 @@ namespace UnityEngine
         static double now;
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => frameTime;
-        public static float fixedDeltaTime = 0.02f;
         public static float time => (float)now;
         public static double timeAsDouble => now;
-        public static int frameCount => Engine.Frame;
         internal static void Advance() { deltaTime = frameTime * timeScale; now += deltaTime; }
         internal static void Reset() { now = 0; timeScale = 1; deltaTime = 0; }
     }
@@ -29,34 +26,30 @@ namespace UnityEngine
     {
         public TouchPhase phase;
         public Vector2 position;
-        public int fingerId;
     }
 
     public static class Input
     {
         static bool down, up;
         static Vector3 mouse = new Vector3(360, 640, 0);
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition => mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetMouseButton(int button) => button == 0 && down;
         public static int touchCount => down ? 1 : 0;
         public static Touch GetTouch(int index) => new Touch { phase = TouchPhase.Began, position = mouse };
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-        public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
 
         // Host side: a tap presses and releases button 0 (touch 0 begins) in this frame.
         public static void HostTap(Vector2 position) { mouse = position; down = up = true; }
         public static void HostKey(KeyCode key, bool pressed)
         {
-            if (pressed) { keysDown.Add(key); keysHeld.Add(key); }
-            else { keysUp.Add(key); keysHeld.Remove(key); }
+            if (pressed) keysDown.Add(key);
+            else keysUp.Add(key);
         }
         internal static void EndFrame() { down = up = false; keysDown.Clear(); keysUp.Clear(); }
-        internal static void Clear() { EndFrame(); keysHeld.Clear(); mouse = new Vector3(360, 640, 0); }
+        internal static void Clear() { EndFrame(); mouse = new Vector3(360, 640, 0); }
     }
 
     public static class Screen
@@ -73,25 +66,15 @@ namespace UnityEngine
         public static void Quit() { Engine.Print("quit"); Engine.quit = true; }
     }
 
-    public static class Debug
-    {
-        public static void Log(object message) { }
-        public static void LogWarning(object message) { }
-        public static void LogError(object message) => Engine.Print("error: " + message);
-    }
-
     // An in-memory store.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> store = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) => store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => store[key] = value;
-        public static float GetFloat(string key, float defaultValue = 0) => store.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) => store[key] = value;
         public static string GetString(string key, string defaultValue = "") => store.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => store[key] = value;
         public static bool HasKey(string key) => store.ContainsKey(key);
-        public static void DeleteKey(string key) => store.Remove(key);
         public static void DeleteAll() => store.Clear();
         public static void Save() { }
     }
@@ -152,7 +135,6 @@ namespace UnityEngine.SceneManagement
             if (Engine.scenes.ContainsKey(sceneName)) Engine.pendingScene = sceneName;
             else Engine.Print("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
         }
-        public static void LoadScene(int index) { }
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
     }
 }
