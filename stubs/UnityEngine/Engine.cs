@@ -70,14 +70,17 @@ namespace UnityEngine
         public static void SetScreenRect(GameObject uiElement, Rect screenRect) => screenRects[uiElement] = screenRect;
         public static bool Quit => quit;
 
+        // An unknown scene name is reported and changes nothing.
+        internal static bool InBuild(string name)
+        {
+            if (!scenes.ContainsKey(name)) Print("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            return scenes.ContainsKey(name);
+        }
+
         // Loads a scene at once (the first one); LoadScene inside a frame waits for its end.
         public static void LoadSceneNow(string name)
         {
-            if (!scenes.TryGetValue(name, out Action builder))
-            {
-                Print("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                return;
-            }
+            if (!InBuild(name)) return;
             foreach (GameObject g in objects.ToList()) if (g.transform.parent == null && !g.keep) DestroyNow(g);
             resources.Clear();
             screenRects.Clear();
@@ -85,7 +88,7 @@ namespace UnityEngine
             activeScene = name;
             int first = objects.Count;
             loading = true;
-            try { builder(); }
+            try { scenes[name](); }
             finally { loading = false; }
             List<GameObject> created = objects.Skip(first).ToList();
             foreach (GameObject g in created) g.live = true;
@@ -159,7 +162,7 @@ namespace UnityEngine
                 else if (b.awoken)
                 {
                     if (b.enabled) Call(b, "OnDisable");
-                    if (b is MonoBehaviour m) StopCoroutines(m, null);
+                    if (b is MonoBehaviour m) StopCoroutines(m);
                 }
             }
         }
@@ -239,9 +242,9 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done || c.owner.destroyed);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines) if (c.owner == owner && (routine == null || c.routine == routine)) c.done = true;
+            foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
         }
 
         internal static void Invoke(MonoBehaviour owner, string method, float time) =>
@@ -294,7 +297,7 @@ namespace UnityEngine
         }
 
         // Instantiate: clones the hierarchy, copies the serialized fields, points inner references at the clones.
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
         {
             GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -303,8 +306,7 @@ namespace UnityEngine
             GameObject root = CloneObject(source, map);
             loading = wasLoading;
             root.name = source.name + "(Clone)";
-            if (parent != null) root.transform.SetParent(parent, position.HasValue);
-            if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
+            if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation; }
             foreach (var pair in map) if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
             List<GameObject> all = root.transform.Hierarchy().Select(t => t.gameObject).ToList();
             if (!loading)

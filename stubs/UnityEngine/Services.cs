@@ -132,8 +132,7 @@ namespace UnityEngine.SceneManagement
         // Takes effect at the end of the frame; an unknown name is reported and changes nothing.
         public static void LoadScene(string sceneName)
         {
-            if (Engine.scenes.ContainsKey(sceneName)) Engine.pendingScene = sceneName;
-            else Engine.Print("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+            if (Engine.InBuild(sceneName)) Engine.pendingScene = sceneName;
         }
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
     }
