@@ -8,9 +8,10 @@ public class Service : MonoBehaviour
     // True only inside the editor, which has no activity.
     public static bool UnityEditor = Application.isEditor;
 
+    // The caller releases the activity object it gets.
     AndroidJavaObject Activity()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         return jc.GetStatic<AndroidJavaObject>("currentActivity");
     }
 
@@ -18,7 +19,8 @@ public class Service : MonoBehaviour
     {
         if (!UnityEditor)
         {
-            GlobalValue.UITpyeAppear = Activity().Call<int>("UIType");
+            using AndroidJavaObject activity = Activity();
+            GlobalValue.UITpyeAppear = activity.Call<int>("UIType");
         }
     }
 
@@ -26,7 +28,8 @@ public class Service : MonoBehaviour
     {
         if (!UnityEditor)
         {
-            GlobalValue.CommentAppear = Activity().Call<int>("CheckAgain");
+            using AndroidJavaObject activity = Activity();
+            GlobalValue.CommentAppear = activity.Call<int>("CheckAgain");
         }
     }
 
@@ -34,7 +37,8 @@ public class Service : MonoBehaviour
     {
         if (!UnityEditor)
         {
-            Activity().Call("Cdkey");
+            using AndroidJavaObject activity = Activity();
+            activity.Call("Cdkey");
         }
     }
 
@@ -42,7 +46,8 @@ public class Service : MonoBehaviour
     {
         if (!UnityEditor)
         {
-            Activity().Call("Comment", index);
+            using AndroidJavaObject activity = Activity();
+            activity.Call("Comment", index);
         }
     }
 
@@ -50,7 +55,8 @@ public class Service : MonoBehaviour
     {
         if (!UnityEditor)
         {
-            Activity().Call("show_Inter_Ad");
+            using AndroidJavaObject activity = Activity();
+            activity.Call("show_Inter_Ad");
         }
     }
 }

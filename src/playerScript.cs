@@ -89,11 +89,14 @@ public class playerScript : MonoBehaviour
             if (spawnScaleInt == spawnScaleRandom)
             {
                 spawnScaleRandom = UnityEngine.Random.Range(6, 9);
-                // Each step shrinks the pad by 0.05 and moves it 0.1 closer; nothing clamps these,
-                // so after 14 steps scale is 0 and the gap range goes negative.
-                spawnScale -= 0.05f;
-                minRan -= 0.1f;
-                maxRan -= 0.1f;
+                // Each step shrinks the pad by 0.05 and moves it 0.1 closer, while the pad is larger
+                // than one step: after 13 steps the scale stays 0.05 and the gap range 0.4 to 1.
+                if (spawnScale > 0.05f)
+                {
+                    spawnScale -= 0.05f;
+                    minRan -= 0.1f;
+                    maxRan -= 0.1f;
+                }
                 ColorRandom = UnityEngine.Random.Range(0, 4);
                 spawnScaleInt = 0;
             }

@@ -56,7 +56,7 @@ namespace DranoVel
 		}
 
 		// reset to saved coins
-		public void Reset() { Coins = PlayerPrefs.GetInt(PPK_COINS, initialCoins); }
+		public void Reset() { Coins = PlayerPrefs.GetInt(PPK_COINS, initialCoins); CoinsUpdated(Coins); }
 
 		// add coin amount and save
 		public void AddCoins(int amount)

@@ -62,7 +62,7 @@ namespace HopIn
             {
                 PlayerPrefs.SetString(gameManager.strSelectedCharacter, "MovedEye");
 
-                PlayerPrefsX.SetBool(gameManager.strIsEarned + gameManager.strSelectedCharacter, true);
+                PlayerPrefsX.SetBool(gameManager.strIsEarned + "MovedEye", true);
 
 
             }

@@ -50,8 +50,6 @@ namespace HopIn
             gameOverScoreText.text = gameManager.Score.ToString();
             bestScoreText.text = PlayerPrefs.GetInt(gameManager.strBestScore).ToString();
             gameOverMenu.SetActive(true);
-            // The camera shakes while its script runs.
-            gameManager.mainCamera.GetComponent<MoveCamera>().enabled = true;
         }
 
         /// <summary>

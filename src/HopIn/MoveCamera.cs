@@ -50,6 +50,8 @@ namespace HopIn {
 			orgPos = this.transform.position;
 			shakeIntensity = shakeIntensityValue;
 			shakeDecay = shakeDecayValue;
+			// Game over has just disabled this script; the shake runs in LateUpdate.
+			enabled = true;
 		}
 	}
 }

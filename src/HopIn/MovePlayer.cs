@@ -324,13 +324,13 @@ namespace HopIn {
 
 
             // Calls the Android activity method only outside the editor, since the Java bridge
-            // needs a device.
+            // needs a device; both bridge objects are released at the end of the block.
             if (!Service.UnityEditor) {
 
 
-                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 jo.Call("show_Inter_Ad");
             }
 

@@ -227,7 +227,9 @@ namespace ValleLix
         IEnumerator Die(float seconds = 0)
         {
             yield return new WaitForSeconds(0.1f);
-            for (int i = 0; i < Random.Range(GameManager.Instance.minCoinDrop, GameManager.Instance.maxCoinDrop + 1); i++)
+            // One roll for the whole drop, from minCoinDrop to maxCoinDrop diamonds.
+            int coinDrop = Random.Range(GameManager.Instance.minCoinDrop, GameManager.Instance.maxCoinDrop + 1);
+            for (int i = 0; i < coinDrop; i++)
             {
                 GameObject light = ObjectPool.Instance.GetObjectForType("Diamond", true);
                 light.transform.position = transform.position + Random.insideUnitSphere * 1;

@@ -100,7 +100,7 @@ namespace UnityEngine
         public static void HostClick(string text) => Engine.guiClicks.Add(text);
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal string className;
         public AndroidJavaObject(string className) { this.className = className; }
@@ -112,6 +112,8 @@ namespace UnityEngine
             return answer;
         }
         public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
+        // Holds no Java reference, so there is nothing to release.
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
