@@ -53,8 +53,8 @@ namespace HopIn
         }
 
         /// <summary>
-        /// Restart button: hides the panel, zeroes the score, lets the camera follow again and has
-        /// the OnRestart handlers put the ball and items back.
+        /// Restart button: hides the panel, zeroes the score and has the OnRestart handlers put the
+        /// ball and items back (the camera script is already on again since ShakeCamera).
         /// </summary>
         public void Restart()
         {
@@ -62,7 +62,6 @@ namespace HopIn
             tapToJump.SetActive(true);
             gameManager.Score = 0;
             scoreText.text = "0";
-            gameManager.mainCamera.GetComponent<MoveCamera>().enabled = true;
             if (OnRestart != null)
                 OnRestart();
         }
