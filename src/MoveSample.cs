@@ -9,6 +9,6 @@ public class MoveSample : MonoBehaviour
     {
         //this sample uses MoveBy. Others like MoveTo, MoveFrom, Punch, and Shake work the same
 
-        iTweenN.MoveBy(this.gameObject, iTweenN.Hash("x", 2, "easeType", "easeInOutExpo", "loopType", "pingPong", "delay", .1));
+        iTween.MoveBy(this.gameObject, iTween.Hash("x", 2, "easeType", "easeInOutExpo", "loopType", "pingPong", "delay", .1));
     }
 }

@@ -10,6 +10,6 @@ public class RotateSample : MonoBehaviour
     {
         //this sample uses RotateBy. Others like RotateTo work the same
 
-        iTweenN.RotateBy(this.gameObject, iTweenN.Hash("z", .25, "easeType", "easeInOutBack"));
+        iTween.RotateBy(this.gameObject, iTween.Hash("z", .25, "easeType", "easeInOutBack"));
     }
 }

@@ -1,10 +1,10 @@
-// Replacement of the outside tween script iTweenN, written from its callers (MoveSample, RotateSample):
+// Replacement of the outside tween script iTween, written from its callers (MoveSample, RotateSample):
 // MoveBy/RotateBy ease the object by x/y/z over "time" after "delay", once or ping-pong forever.
 using System;
 using System.Collections;
 using UnityEngine;
 
-public class iTweenN : MonoBehaviour
+public class iTween : MonoBehaviour
 {
     Vector3 amount;
     bool rotate, pingPong, back;
@@ -28,7 +28,7 @@ public class iTweenN : MonoBehaviour
 
     static void Launch(GameObject target, Hashtable args, bool rotate)
     {
-        iTweenN tween = target.AddComponent<iTweenN>();
+        iTween tween = target.AddComponent<iTween>();
         tween.rotate = rotate;
         tween.amount = new Vector3(Number(args, "x", 0), Number(args, "y", 0), Number(args, "z", 0)) * (rotate ? 360 : 1);
         tween.time = Number(args, "time", 1);
