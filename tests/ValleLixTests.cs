@@ -73,7 +73,7 @@ public class ValleLixTests
         Assert.Equal(2, Player.MultiCoin);
         Spawn("Diamond", Player.transform.position);
         h.Continue(1);
-        Assert.Equal(3, CoinManagerN.Instance.Coins);
+        Assert.Equal(3, CoinManager.Instance.Coins);
         Assert.Equal(3, PlayerPrefs.GetInt("TotalCoins"));
         Assert.Contains("frame 23: text Coins: 3", h.Log);
     }
@@ -123,7 +123,7 @@ public class ValleLixTests
         h.Continue(90);
         Assert.True(Player.IsMagnet);
         Assert.False(diamond.activeSelf);
-        Assert.Equal(1, CoinManagerN.Instance.Coins);
+        Assert.Equal(1, CoinManager.Instance.Coins);
     }
 
     [Fact]
@@ -281,24 +281,24 @@ public class ValleLixTests
     public void CoinStoreAddsRemovesResetsAndIsKeptAcrossSceneLoads()
     {
         Host h = Host.Run("Gameplay", "5", "pref:TotalCoins=5");
-        CoinManagerN store = CoinManagerN.Instance;
+        CoinManager store = CoinManager.Instance;
         Assert.Equal(5, store.Coins);
         int shown = 0;
         System.Action<int> listener = c => shown = c;
-        CoinManagerN.CoinsUpdated += listener;
+        CoinManager.CoinsUpdated += listener;
         store.AddCoins(3);
         Assert.Equal(8, shown);
         store.RemoveCoins(10);
         Assert.Equal(-2, store.Coins);
         Assert.Equal(-2, PlayerPrefs.GetInt("TotalCoins"));
-        CoinManagerN.CoinsUpdated -= listener;
+        CoinManager.CoinsUpdated -= listener;
         PlayerPrefs.SetInt("TotalCoins", 7);
         store.Reset();
         Assert.Equal(7, store.Coins);
 
         UnityEngine.SceneManagement.SceneManager.LoadScene("Gameplay");
         h.Continue(2);
-        Assert.Same(store, CoinManagerN.Instance);
+        Assert.Same(store, CoinManager.Instance);
         Assert.True(store);
         Assert.Same(store.gameObject, GameObject.Find("CoinManager"));
     }

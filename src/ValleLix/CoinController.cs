@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using CoinManager = DranoVel.CoinManagerN;
+using DranoVel;
 
 namespace ValleLix
 {

@@ -23,13 +23,13 @@ namespace ValleLix
         private void OnEnable()
         {
             GameManager.GameStateChanged += OnGameStateChanged;
-            CoinManagerN.CoinsUpdated += OnCoinsUpdated;
+            CoinManager.CoinsUpdated += OnCoinsUpdated;
         }
 
         private void OnDisable()
         {
             GameManager.GameStateChanged -= OnGameStateChanged;
-            CoinManagerN.CoinsUpdated -= OnCoinsUpdated;
+            CoinManager.CoinsUpdated -= OnCoinsUpdated;
         }
 
         void Update()
@@ -52,7 +52,7 @@ namespace ValleLix
             playUI.SetActive(newState == GameState.Playing);
             gameOverUI.SetActive(newState == GameState.GameOver);
             if (newState == GameState.Playing)
-                coins.text = CoinManagerN.Instance.Coins.ToString();
+                coins.text = CoinManager.Instance.Coins.ToString();
             if (newState == GameState.GameOver)
             {
                 finalScore.text = ScoreManager.Instance.Score.ToString();

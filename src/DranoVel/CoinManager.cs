@@ -6,14 +6,14 @@ namespace DranoVel
 	/// <summary>
 	/// One coin store kept across scene loads; it raises CoinsUpdated after each change.
 	/// </summary>
-	public class CoinManagerN : MonoBehaviour 
+	public class CoinManager : MonoBehaviour 
 	{
         /// <summary>
         /// The empty delegate lets CoinsUpdated be raised with no subscribers.
         /// </summary>
         public static event Action<int> CoinsUpdated = delegate { };
 
-        public static CoinManagerN Instance;
+        public static CoinManager Instance;
 
 		[SerializeField]
 		private int initialCoins;
