@@ -117,8 +117,7 @@ public class playerScript : MonoBehaviour
                     random = 1;
                 }
                 spawnObje = Instantiate(Splash, new Vector3(lastGameObje.transform.position.x + spawnSpace, -1f, lastGameObje.transform.position.z), Quaternion.Euler(-90f, 90, 0f));
-                // Prefixing null gives a plain string copy of the name.
-                spawnObje.name = null + spawnObjeName[random];
+                spawnObje.name = spawnObjeName[random];
                 spawnObje.transform.localScale = new Vector3(spawnScale, spawnScale,1.5f);
                 spawnObje.gameObject.GetComponent<Animator>().enabled = true;
                 spawnObje.gameObject.GetComponent<Animator>().Play("splashDown");
@@ -132,7 +131,7 @@ public class playerScript : MonoBehaviour
                     random = 3;
                 }              
                 spawnObje = Instantiate(Splash, new Vector3(lastGameObje.transform.position.x - spawnSpace, -1f, lastGameObje.transform.position.z), Quaternion.Euler(-90f, -90, 0f));
-                spawnObje.name = null + spawnObjeName[random];
+                spawnObje.name = spawnObjeName[random];
                 spawnObje.transform.localScale = new Vector3(spawnScale, spawnScale,1.5f);
                 spawnObje.gameObject.GetComponent<Animator>().enabled = true;
                 spawnObje.gameObject.GetComponent<Animator>().Play("splashDown");
@@ -147,7 +146,7 @@ public class playerScript : MonoBehaviour
                     random = 0;
                 }
                 spawnObje = Instantiate(Splash, new Vector3(lastGameObje.transform.position.x, -1f, lastGameObje.transform.position.z + spawnSpace), Quaternion.Euler(-90f, -180, 0f));
-                spawnObje.name = null + spawnObjeName[random];
+                spawnObje.name = spawnObjeName[random];
                 spawnObje.transform.localScale = new Vector3(spawnScale, spawnScale,1.5f);
                 spawnObje.gameObject.GetComponent<Animator>().enabled = true;
                 spawnObje.gameObject.GetComponent<Animator>().Play("splashDown");
@@ -162,7 +161,7 @@ public class playerScript : MonoBehaviour
                     random = 1;
                 }
                 spawnObje = Instantiate(Splash, new Vector3(lastGameObje.transform.position.x, -1f, lastGameObje.transform.position.z - spawnSpace), Quaternion.Euler(-90f, 0f, 0f));
-                spawnObje.name = null + spawnObjeName[random];
+                spawnObje.name = spawnObjeName[random];
                 spawnObje.transform.localScale = new Vector3(spawnScale, spawnScale,1.5f);
                 spawnObje.gameObject.GetComponent<Animator>().enabled = true;
                 spawnObje.gameObject.GetComponent<Animator>().Play("splashDown");

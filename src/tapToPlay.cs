@@ -32,8 +32,7 @@ public class tapToPlay : MonoBehaviour
         gameMenu.gameObject.SetActive(false);
         gameOverMenu.gameObject.SetActive(false);
         gameObje = GameObject.Find("gameObje");
-        // Prefixing null turns the name into a string.
-        gameName.text = null + gameManager.gameName;
+        gameName.text = gameManager.gameName;
         
     }
 

@@ -42,15 +42,15 @@ namespace HopIn
 
                     if (charactersObjs[i].name.Contains(charactersNames[j]))
                     {
-                        string goName = string.Empty + charactersObjs[i].name;
+                        string goName = charactersObjs[i].name;
                         float charStartXPos = gameManager.mainCamera.transform.position.x - 1f;
                         // The instance replaces the prefab reference in the array, so later names
                         // are matched against the renamed instance, not the prefab.
-                        charactersObjs[i] = Instantiate(charactersObjs[i], new Vector3(charStartXPos, 1f, -0.43f), Quaternion.identity) as GameObject;
+                        charactersObjs[i] = Instantiate(charactersObjs[i], new Vector3(charStartXPos, 1f, -0.43f), Quaternion.identity);
                         charactersObjs[i].transform.parent = charactersContainer.transform;
                         // Instantiate adds "(Clone)" to the name; restoring the prefab name keeps
                         // later Contains lookups by character name working.
-                        charactersObjs[i].name = string.Empty + goName;
+                        charactersObjs[i].name = goName;
                         characters.Add(charactersObjs[i]);
                     }
                 }

@@ -81,14 +81,12 @@ namespace HopIn {
                 Transform[] firstLast = looper.DefineLastFirst(list);
 
                 Transform lastObj = firstLast[0];
-                float da = gameManager.Player.transform.position.x;
-                float dc = lastObj.position.x;
                 float distanceFromPlayerToLastX =
-                    Mathf.Abs(da - dc);
+                    Mathf.Abs(gameManager.Player.transform.position.x - lastObj.position.x);
 
                 // A tile farther than one width from the player jumps to one width past the first
                 // tile; with width 15 and first tile at x=30 it lands at 45.
-                if (distanceFromPlayerToLastX > xOffset * 1f) {
+                if (distanceFromPlayerToLastX > xOffset) {
                     Transform firstObj = firstLast[1];
 
                     lastObj.position = new Vector3(

@@ -232,7 +232,7 @@ namespace ValleLix
             for (int i = 0; i < coinDrop; i++)
             {
                 GameObject light = ObjectPool.Instance.GetObjectForType("Diamond", true);
-                light.transform.position = transform.position + Random.insideUnitSphere * 1;
+                light.transform.position = transform.position + Random.insideUnitSphere;
             }
             // The boss goes back to the pool; OnEnable resets its state when it is reused.
             ObjectPool.Instance.PoolObject(gameObject);

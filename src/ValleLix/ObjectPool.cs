@@ -83,7 +83,7 @@ namespace ValleLix
 
                 for (int n = 0; n < bufferAmount; n++)
                 {
-                    GameObject newObj = Instantiate(objectPrefab) as GameObject;
+                    GameObject newObj = Instantiate(objectPrefab);
                     // Strip the "(Clone)" suffix so PoolObject can match the object back to its
                     // prefab.
                     newObj.name = objectPrefab.name;
@@ -115,7 +115,7 @@ namespace ValleLix
                     {
                         // Objects made here keep the "(Clone)" name, so PoolObject will not take
                         // them back.
-                        return Instantiate(objectPrefabs[i]) as GameObject;
+                        return Instantiate(objectPrefabs[i]);
                     }
 
                     break;
