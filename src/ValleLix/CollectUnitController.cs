@@ -22,7 +22,7 @@ namespace ValleLix
 
             // In sheet and boss modes pickups spawn high and drop first. In mode 0 they stay where
             // they were placed.
-            if (GameManager.gameMode != 0)
+            if (GameManager.gameMode != (int)Mode.Endless)
             {
                 StartCoroutine(FallDown());
             }

@@ -195,7 +195,7 @@ namespace ValleLix
             {
                 switch (gameMode)
                 {
-                    case 0:
+                    case (int)Mode.Endless:
                         if (playerController.transform.position.x > mileStones - 1f)
                         {
                             mileStones = CreateObstacleObject();
@@ -205,13 +205,13 @@ namespace ValleLix
                             CreateDiamondPowerUp(mileStones, minY, maxY);
                         }
                         break;
-                    case 1:
+                    case (int)Mode.Gate:
                         if (SheetCount <= 0)
                         {
                             CreateSheetObject();
                         }
                         break;
-                    case 2:
+                    case (int)Mode.Timing:
                         if (BossCount <= 0)
                         {
                             CreateBossObject();
@@ -231,14 +231,14 @@ namespace ValleLix
         {
             switch (gameMode)
             {
-                case 0:
+                case (int)Mode.Endless:
                     // The first obstacle spawns near the left border, so the Update check fires at
                     // once.
                     mileStones = BoundaryController.Instance.border[0].x + 0.5f;
                     playerController.LimitLeft = BoundaryController.Instance.border[0].x + 0.65f;
                     break;
-                case 1:
-                case 2:
+                case (int)Mode.Gate:
+                case (int)Mode.Timing:
                     // Sheet and boss modes use one fixed mark at x 7 and pin the player near the
                     // left border.
                     playerController.MileStoneList.Add(7);
