@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Unity's part: loads the first scene, runs the frames, feeds the input of the command line and
-/// prints what happens (DESIGN.md section 6).
+/// prints what happens.
 /// </summary>
 public class Host
 {

@@ -1,5 +1,5 @@
 // The stand-in engine's core: the host's side (scenes, assets, frames, input, printing) and the
-// lifecycle of objects, messages, coroutines and timers, as DESIGN.md section 3 describes.
+// lifecycle of objects, messages, coroutines and timers, in Unity's order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,7 +96,8 @@ namespace UnityEngine
             foreach (GameObject g in created) if (g.activeInHierarchy) Awaken(g);
         }
 
-        // One frame of 1/60 s, in the order of DESIGN.md section 3.
+        // One frame of 1/60 s: input, Start, physics, Update, coroutines and timers, LateUpdate, OnGUI,
+        // then the end of frame (deferred Destroy, input flags, pending scene load).
         public static void Step()
         {
             Frame++;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's object model: Object, GameObject, Component, Behaviour, MonoBehaviour, Transform.
-// Lifecycle and messages are run by Engine (Engine.cs) as DESIGN.md section 3 describes.
+// Lifecycle and messages are run by Engine (Engine.cs) in Unity's order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
