@@ -66,24 +66,18 @@ public static partial class Scenes
 
         GameObject canvas = new GameObject("Canvas");
         canvas.AddComponent<Canvas>();
-        GameObject Ui(string name, GameObject parent)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go;
-        }
-        GameObject mainMenu = Ui("mainMenu", canvas);
-        tap.gameName = Ui("gameName", mainMenu).AddComponent<Text>();
-        GameObject gameMenu = Ui("gameMenu", canvas);
-        ps.score = Ui("score", gameMenu).AddComponent<Text>();
+        GameObject mainMenu = Child("mainMenu", canvas);
+        tap.gameName = Child("gameName", mainMenu).AddComponent<Text>();
+        GameObject gameMenu = Child("gameMenu", canvas);
+        ps.score = Child("score", gameMenu).AddComponent<Text>();
         ps.score.text = "0";
-        GameObject gameOverMenu = Ui("gameOverMenu", canvas);
-        over.scoreText = Ui("overScore", gameOverMenu).AddComponent<Text>();
-        over.bestText = Ui("bestScore", gameOverMenu).AddComponent<Text>();
-        GameObject restart = Ui("restart", gameOverMenu);
+        GameObject gameOverMenu = Child("gameOverMenu", canvas);
+        over.scoreText = Child("overScore", gameOverMenu).AddComponent<Text>();
+        over.bestText = Child("bestScore", gameOverMenu).AddComponent<Text>();
+        GameObject restart = Child("restart", gameOverMenu);
         restart.AddComponent<Button>().onClick.AddListener(() => SceneManager.LoadScene("game2"));
         Engine.SetScreenRect(restart, new Rect(260f, 300f, 200f, 100f));
-        tap.backgame = Ui("backgame", canvas);
+        tap.backgame = Child("backgame", canvas);
         tap.backgame.AddComponent<Button>().onClick.AddListener(() => SceneManager.LoadScene("Mainmenu"));
         Engine.SetScreenRect(tap.backgame, new Rect(20f, 1140f, 120f, 120f));
         ps.gameMenu = gameMenu;

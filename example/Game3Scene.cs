@@ -126,9 +126,7 @@ public static partial class Scenes
         canvas.AddComponent<Canvas>();
         Text Label(string name, GameObject parent, string text)
         {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            Text t = go.AddComponent<Text>();
+            Text t = Child(name, parent).AddComponent<Text>();
             t.text = text;
             return t;
         }

@@ -35,12 +35,7 @@ public static partial class Scenes
         var canvas = new GameObject("Canvas");
         canvas.AddComponent<Canvas>();
         var menu = canvas.AddComponent<protectballonMainmenu>();
-        GameObject Ui(string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(canvas.transform);
-            return go;
-        }
+        GameObject Ui(string name) => Child(name, canvas);
         menu.CoinShowText = Ui("CoinShowText").AddComponent<Text>();
         menu.CoinAddBtn = Ui("CoinAddBtn").AddComponent<Button>();
         menu.Game4Lock = Ui("Game4Lock");

@@ -31,4 +31,13 @@ public static partial class Scenes
         rotateCube.AddComponent<RotateSample>();
         new GameObject("SampleInfo").AddComponent<SampleInfo>();
     }
+
+    // A UI object under its parent, as the scenes' canvases hold them.
+    static GameObject Child(string name, GameObject parent, bool active = true)
+    {
+        GameObject g = new GameObject(name);
+        g.transform.SetParent(parent.transform);
+        g.SetActive(active);
+        return g;
+    }
 }
