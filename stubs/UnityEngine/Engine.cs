@@ -106,17 +106,23 @@ namespace UnityEngine
             guiFrame = new List<string>();
             foreach (Behaviour b in Behaviours()) if (b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
             Physics.Step();
-            foreach (Behaviour b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "Update");
+            Broadcast("Update");
             RunCoroutines();
             RunTimers();
-            foreach (Behaviour b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "LateUpdate");
-            foreach (Behaviour b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnGUI");
+            Broadcast("LateUpdate");
+            Broadcast("OnGUI");
             GuiDrawn.Clear();
             GuiDrawn.AddRange(guiFrame);
             guiClicks.Clear();
             foreach (var d in doomed.ToList()) if (d.Value <= Time.timeAsDouble + 1e-9) { doomed.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadSceneNow(s); }
+        }
+
+        // A frame message reaches the started, enabled behaviours of active objects.
+        static void Broadcast(string message)
+        {
+            foreach (Behaviour b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, message);
         }
 
         internal static void Gui(string entry) => guiFrame.Add(entry);
@@ -148,6 +154,15 @@ namespace UnityEngine
             b.awoken = true;
             Call(b, "Awake");
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
+        }
+
+        // Each object of a hierarchy with whether it is active now, to compare after a change.
+        internal static List<KeyValuePair<GameObject, bool>> Activity(Transform root) =>
+            root.Hierarchy().Select(t => new KeyValuePair<GameObject, bool>(t.gameObject, t.gameObject.activeInHierarchy)).ToList();
+
+        internal static void ActivityChanged(List<KeyValuePair<GameObject, bool>> before)
+        {
+            foreach (var g in before) if (g.Value != g.Key.activeInHierarchy) ActiveChanged(g.Key, !g.Value);
         }
 
         internal static void ActiveChanged(GameObject g, bool nowActive)

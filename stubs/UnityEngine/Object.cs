@@ -65,13 +65,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == activeSelfValue) return;
-            List<GameObject> all = transform.Hierarchy().Select(t => t.gameObject).ToList();
-            List<bool> before = all.Select(g => g.activeInHierarchy).ToList();
+            var before = Engine.Activity(transform);
             activeSelfValue = value;
-            for (int i = 0; i < all.Count; i++)
-            {
-                if (before[i] != all[i].activeInHierarchy) Engine.ActiveChanged(all[i], !before[i]);
-            }
+            Engine.ActivityChanged(before);
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -179,13 +175,11 @@ namespace UnityEngine
         {
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            bool wasActive = gameObject.activeInHierarchy;
-            List<GameObject> all = Hierarchy().Select(t => t.gameObject).ToList();
-            List<bool> before = all.Select(g => g.activeInHierarchy).ToList();
+            var before = Engine.Activity(this);
             parentValue?.children.Remove(this);
             parentValue = p;
             p?.children.Add(this);
-            if (p != null && p.gameObject.isAsset) foreach (GameObject g in all) g.isAsset = true;
+            if (p != null && p.gameObject.isAsset) foreach (var g in before) g.Key.isAsset = true;
             if (worldPositionStays)
             {
                 position = pos;
@@ -193,10 +187,7 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
             }
-            for (int i = 0; i < all.Count; i++)
-            {
-                if (before[i] != all[i].activeInHierarchy) Engine.ActiveChanged(all[i], !before[i]);
-            }
+            Engine.ActivityChanged(before);
         }
 
         public Vector3 position
